@@ -59,7 +59,7 @@ public class StartUI : MonoBehaviour
     {
 		Debug.Log("StartUI Start");
         // The dialog is shown only for items obtained through the login channel.
-        ModuleSignal.ObtainItemEvent.AddListener((AssemblyCSharp.Api.Item item, ItemObtainChannel type) => 
+        ModuleSignal.ObtainItemEvent.AddListener((Api.Item item, ItemObtainChannel type) => 
         {
             if (type == ItemObtainChannel.LOGIN)
             {

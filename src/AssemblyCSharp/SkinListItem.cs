@@ -248,9 +248,9 @@ namespace AssemblyCSharp
         }
 
         /// <summary>
-        /// Called when a purchase request completes. The overlay is removed in both outcomes; on
-        /// success Init runs with the returned item so the lock and button reflect the new
-        /// ownership.
+        /// Called when a purchase request completes. The overlay is removed and Init runs in both
+        /// outcomes: on success with the returned item so the lock and button reflect the new
+        /// ownership, on an error so the button can be tried again.
         /// </summary>
         public void BuyCallback(System.Exception err, Api.Item item)
         {
@@ -261,6 +261,7 @@ namespace AssemblyCSharp
             if (err != null)
             {
                 ShowErrorMessage(err.Message.ToString());
+                Init();
             }
             else
             {
@@ -296,7 +297,7 @@ namespace AssemblyCSharp
             {
                 Destroy(this.loadingUI);
             }
-            Application.OpenURL("https://discordapp.com/invite/EXAMPLE_INVITE");
+            Application.OpenURL("https://twitter.com/intent/tweet?url=http%3A%2F%2Fgame.example%2F");
             UserModule.Instance.BuyItem(itemId, BuyCallback);
         }
 

@@ -189,13 +189,12 @@ namespace AssemblyCSharp
         }
 
         /// <summary>
-        /// Adds tiles for the new list to the owned view; children already there are not removed by
-        /// this method.
+        /// Rebuilds the owned view from the new list; the tiles already there are cleared first.
         /// </summary>
         public void UpdateOwnedSkin(List<Api.Item> newOwnedSkinList)
         {
             ownedSkinList = newOwnedSkinList;
-            InitOwnedSkinView();
+            RefreshOwnedSkinView();
         }
 
         List<Api.Item> GetSkinList(Category category)

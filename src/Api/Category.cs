@@ -1,0 +1,9 @@
+namespace Api
+{
+    public enum Category
+    {
+        Spinner,
+        Reward,
+        YouTuber
+    }
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+    public enum ItemObtainChannel
+    {
+        LOGIN
+    }
+}

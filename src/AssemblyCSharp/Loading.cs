@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+    /// <summary>
+    /// The loading overlay.
+    /// </summary>
+    public class Loading : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ObtainItemDialog : MonoBehaviour
+{
+    public void OnCloseClick()
+    {
+        Destroy(gameObject);
+    }
+}
