@@ -31,7 +31,8 @@ namespace AssemblyCSharp
 
         public List<Api.Item> GetMineItems()
         {
-            return items.FindAll(item => IsOwner(item.id));
+            List<int> ownedIds = LocalStorage.Instance().GetOwnedItemIds();
+            return items.FindAll(item => ownedIds.Contains(item.id));
         }
 
         public bool IsOwner(int id)
