@@ -2,6 +2,7 @@ using System;
 using AssemblyCSharp;
 using Services;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class StartUI : MonoBehaviour
@@ -12,6 +13,7 @@ public class StartUI : MonoBehaviour
     public GameObject logoutUI;
     public InputField nameInput;
     public ObtainItemDialog dialog;
+    UnityAction<Api.Item, ItemObtainChannel> obtainItemListener;
 
     void Awake()
     { 
@@ -59,7 +61,7 @@ public class StartUI : MonoBehaviour
     {
 		Debug.Log("StartUI Start");
         // The dialog is shown only for items obtained through the login channel.
-        ModuleSignal.ObtainItemEvent.AddListener((Api.Item item, ItemObtainChannel type) => 
+        ModuleSignal.ObtainItemEvent.AddListener(obtainItemListener = (Api.Item item, ItemObtainChannel type) => 
         {
             if (type == ItemObtainChannel.LOGIN)
             {
@@ -178,5 +180,10 @@ public class StartUI : MonoBehaviour
     void OnDisable()
     {
         ModuleSignal.LoginStatusChanged.RemoveListener(LoginStatusChanged);
+    }
+
+    void OnDestroy()
+    {
+        ModuleSignal.ObtainItemEvent.RemoveListener(obtainItemListener);
     }
 }

@@ -34,6 +34,19 @@ public class LoginTests : SceneTest
     }
 
     [Fact]
+    public void AReloadedSceneAnswersALoginAndTheOneDestroyedBeforeDoesNot()
+    {
+        Do("click Skins");
+        Transform destroyedStartScreen = GameObject.Find("StartScreen").transform;
+        Transform destroyedOwned = GameObject.Find("TabPanelOwned").transform.Find("Content");
+        Scene.Load();
+        Do("click QQ");
+        Assert.Null(destroyedStartScreen.Find("ObtainItemDialog(Clone)"));
+        Assert.Equal(1, destroyedOwned.childCount);
+        Assert.NotNull(GameObject.Find("ObtainItemDialog(Clone)"));
+    }
+
+    [Fact]
     public void LogoutAsksFirstAndOkLogsOutOfThePlatformThatLoggedIn()
     {
         Do("click Skins", "click Weibo", "click Logout");

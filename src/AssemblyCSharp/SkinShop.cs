@@ -118,6 +118,12 @@ namespace AssemblyCSharp
             ModuleSignal.MineItemsUpdate.AddListener(UpdateOwnedSkin);
         }
 
+        void OnDestroy()
+        {
+            ModuleSignal.LoginStatusChanged.RemoveListener(UpdateLoginStatus);
+            ModuleSignal.MineItemsUpdate.RemoveListener(UpdateOwnedSkin);
+        }
+
         /// <summary>
         /// The argument is not used; the state is read again from UserModule.
         /// </summary>

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, not Unity: components, with Unity's Awake, OnEnable, Start and
-// OnDisable calls, and the transforms that hold the scene's tree.
+// Stand-in for the Unity engine, not Unity: components, with Unity's Awake, OnEnable, Start,
+// OnDisable and OnDestroy calls, and the transforms that hold the scene's tree.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -66,6 +66,14 @@ namespace UnityEngine
             {
                 started = true;
                 Call("Start");
+            }
+        }
+
+        internal void Destroyed()
+        {
+            if (awake)
+            {
+                Call("OnDestroy");
             }
         }
 

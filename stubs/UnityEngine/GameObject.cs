@@ -105,6 +105,12 @@ namespace UnityEngine
             SyncTree();
         }
 
+        internal void Destroyed()
+        {
+            components.ForEach(component => component.Destroyed());
+            children.ForEach(child => child.Destroyed());
+        }
+
         void SyncTree()
         {
             foreach (Component component in components.ToArray())

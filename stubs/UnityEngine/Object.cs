@@ -89,7 +89,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Ends a frame: removes the objects whose Destroy time has come.
+        /// Ends a frame: removes the objects whose Destroy time has come, and calls their OnDestroy.
         /// </summary>
         public static void EndFrame()
         {
@@ -99,6 +99,7 @@ namespace UnityEngine
             foreach ((GameObject obj, DateTime _) in due)
             {
                 obj.MoveTo(null);
+                obj.Destroyed();
             }
         }
     }
