@@ -107,19 +107,23 @@ namespace UnityEngine
 
         internal void Destroyed()
         {
-            components.ForEach(component => component.Destroyed());
-            children.ForEach(child => child.Destroyed());
+            ForEachComponent(component => component.Destroyed());
         }
 
         void SyncTree()
         {
+            ForEachComponent(component => component.SyncActive());
+        }
+
+        void ForEachComponent(Action<Component> action)
+        {
             foreach (Component component in components.ToArray())
             {
-                component.SyncActive();
+                action(component);
             }
             foreach (GameObject child in children.ToArray())
             {
-                child.SyncTree();
+                child.ForEachComponent(action);
             }
         }
     }
