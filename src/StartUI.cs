@@ -72,7 +72,7 @@ public class StartUI : MonoBehaviour
 
     private void ShowObtainItemDialog()
     {
-        ObtainItemDialog ui = Instantiate(dialog, transform);
+        Instantiate(dialog, transform);
         
     }
 

@@ -182,8 +182,7 @@ namespace AssemblyCSharp
 
 
         void SetButtonImg(Button btn, string btnImgName) {
-            Sprite btnImg = new Sprite();
-            btnImg = (Sprite)Resources.Load("TextureAssets/" + btnImgName, typeof(Sprite));
+            Sprite btnImg = (Sprite)Resources.Load("TextureAssets/" + btnImgName, typeof(Sprite));
             btn.image.sprite = btnImg;
         }
 
@@ -384,8 +383,7 @@ namespace AssemblyCSharp
             {
                 spinBackgroundImg = "bg_itemcase_checked";
             }
-            Sprite spinBackground = new Sprite();
-            spinBackground = (Sprite)Resources.Load("TextureAssets/" + spinBackgroundImg, typeof(Sprite));
+            Sprite spinBackground = (Sprite)Resources.Load("TextureAssets/" + spinBackgroundImg, typeof(Sprite));
             this.spinBackgroundImg.sprite = spinBackground;
         }
 

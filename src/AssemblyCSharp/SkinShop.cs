@@ -73,19 +73,13 @@ namespace AssemblyCSharp
 
         void Start()
         {
-            tabLeftChecked = new Sprite();
             tabLeftChecked = (Sprite)Resources.Load("TextureAssets/btn_spinners_left_checked", typeof(Sprite));
-            tabLeftNormal = new Sprite();
             tabLeftNormal = (Sprite)Resources.Load("TextureAssets/btn_spinners_left_normal", typeof(Sprite));
 
-            tabMiddleChecked = new Sprite();
             tabMiddleChecked = (Sprite)Resources.Load("TextureAssets/btn_spinners_middle_checked", typeof(Sprite));
-            tabMiddleNormal = new Sprite();
             tabMiddleNormal = (Sprite)Resources.Load("TextureAssets/btn_spinners_middle_normal", typeof(Sprite));
 
-            tabRightChecked = new Sprite();
             tabRightChecked = (Sprite)Resources.Load("TextureAssets/btn_spinners_right_checked", typeof(Sprite));
-            tabRightNormal = new Sprite();
             tabRightNormal = (Sprite)Resources.Load("TextureAssets/btn_spinners_right_normal", typeof(Sprite));
 
 
@@ -146,8 +140,7 @@ namespace AssemblyCSharp
         }
 
         void GetSpinnersSkinList() {
-            Api.Category category = Api.Category.Spinner;
-            sprinnersSkinList = GetSkinList(category);
+            sprinnersSkinList = GetSkinList(Api.Category.Spinner);
         }
 
         void InitSpinnersSkinView() {
@@ -156,8 +149,7 @@ namespace AssemblyCSharp
 
         void GetRewardsSkinList()
         {
-            Api.Category category = Api.Category.Reward;
-            rewardsSkinList = GetSkinList(category);
+            rewardsSkinList = GetSkinList(Api.Category.Reward);
         }
 
         void InitRewardsSkinView()
@@ -166,8 +158,7 @@ namespace AssemblyCSharp
         }
 
         void GetYoutubersSkinList() {
-            Api.Category category = Api.Category.YouTuber;
-            youtubersSkinList = GetSkinList(category);
+            youtubersSkinList = GetSkinList(Api.Category.YouTuber);
         }
 
         void InitYoutubersSkinView() {
@@ -205,8 +196,7 @@ namespace AssemblyCSharp
 
         List<Api.Item> GetSkinList(Category category)
         {
-            List<Api.Item> data = ShopModule.Instance.GetCategoryList(category.ToString());
-            return data;
+            return ShopModule.Instance.GetCategoryList(category.ToString());
         }
 
       
