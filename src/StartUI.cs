@@ -122,7 +122,7 @@ public class StartUI : MonoBehaviour
     {
         //30个字节
         int bytesCount = 0;
-        foreach (char obj in name.ToCharArray())
+        foreach (char obj in name)
         {
             if (obj >= 0x4e00 && obj <= 0x9fa5)
             {

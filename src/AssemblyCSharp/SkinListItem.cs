@@ -195,7 +195,7 @@ namespace AssemblyCSharp
           
             // Needs a scene object named "Canvas"; the loading overlay is parented there so it
             // covers the screen.
-            GameObject canvas = GameObject.Find("Canvas").gameObject;
+            GameObject canvas = GameObject.Find("Canvas");
             Loading loadingUI = Instantiate(loadingUIPrefab, canvas.transform);
             this.loadingUI = loadingUI.gameObject;
             // Clearing listeners before the request starts means a second tap cannot start a
@@ -229,7 +229,7 @@ namespace AssemblyCSharp
         }
 
         void ShowErrorMessage(string errorMssage) {
-            GameObject canvas = GameObject.Find("Canvas").gameObject;
+            GameObject canvas = GameObject.Find("Canvas");
             ErrorMessage errorMessage = Instantiate(errorMessageUIPrefab, canvas.transform);
             errorMessage.SetErrorMessageText(errorMssage);
             // Moved to the last sibling so the message is drawn above the other canvas children,
@@ -259,7 +259,7 @@ namespace AssemblyCSharp
             }
             if (err != null)
             {
-                ShowErrorMessage(err.Message.ToString());
+                ShowErrorMessage(err.Message);
                 Init();
             }
             else

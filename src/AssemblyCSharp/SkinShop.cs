@@ -249,7 +249,7 @@ namespace AssemblyCSharp
 
         void TabPanelOwnedOnClick(Button btn)
         {
-            RefreshTabPanelButtonBackgroundImg(btn.name.ToString());
+            RefreshTabPanelButtonBackgroundImg(btn.name);
             // The text colour is set after RefreshTabPanelButtonBackgroundImg, which first resets
             // every tab, so only the clicked tab keeps it.
             btn.GetComponentInChildren<Text>().color = new Color(0.21f, 0.5f, 0.56f, 1f);
@@ -260,7 +260,7 @@ namespace AssemblyCSharp
 
         void TabPanelSpinnersOnClick(Button btn)
         {
-            RefreshTabPanelButtonBackgroundImg(btn.name.ToString());
+            RefreshTabPanelButtonBackgroundImg(btn.name);
             btn.GetComponentInChildren<Text>().color = new Color(0.21f, 0.5f, 0.56f, 1f);
 
             Image tabPanelSpinnersBackgroundImg = btn.GetComponent<Image>();
@@ -270,7 +270,7 @@ namespace AssemblyCSharp
 
         void TabPanelRewardsOnClick(Button btn)
         {
-            RefreshTabPanelButtonBackgroundImg(btn.name.ToString());
+            RefreshTabPanelButtonBackgroundImg(btn.name);
             btn.GetComponentInChildren<Text>().color = new Color(0.21f, 0.5f, 0.56f, 1f);
 
             Image tabPanelRewardsBackgroundImg = btn.GetComponent<Image>();
@@ -279,7 +279,7 @@ namespace AssemblyCSharp
 
         void TabPanelYoutubersOnClick(Button btn)
         {
-            RefreshTabPanelButtonBackgroundImg(btn.name.ToString());
+            RefreshTabPanelButtonBackgroundImg(btn.name);
             btn.GetComponentInChildren<Text>().color = new Color(0.21f, 0.5f, 0.56f, 1f);
 
             Image tabPanelYoutubersBackgroundImg = btn.GetComponent<Image>();
@@ -299,21 +299,21 @@ namespace AssemblyCSharp
                 switch (btn.name)
                 {
                     case "TabPanelOwnedButton":  
-                        if (btnName != btn.name.ToString())
+                        if (btnName != btn.name)
                         {
                             Image tabPanelOwnedBackgroundImg = btn.GetComponent<Image>();
                             tabPanelOwnedBackgroundImg.sprite = tabLeftNormal;
                         }
                         break;
                     case "TabPanelSpinnersButton" :
-                        if (btnName != btn.name.ToString())
+                        if (btnName != btn.name)
                         {
                             Image tabPanelOwnedBackgroundImg = btn.GetComponent<Image>();
                             tabPanelOwnedBackgroundImg.sprite = tabMiddleNormal;
                         }
                         break;
                     case "TabPanelRewardsButton":
-                        if (btnName != btn.name.ToString())
+                        if (btnName != btn.name)
                         {
                             Image tabPanelOwnedBackgroundImg = btn.GetComponent<Image>();
                             tabPanelOwnedBackgroundImg.sprite = tabRightNormal;
@@ -321,7 +321,7 @@ namespace AssemblyCSharp
                         break;
                     case "TabPanelYoutubersButton":
                         btn.GetComponentInChildren<Text>().color = new Color(1f, 0.58f, 0.12f, 1f);
-                        if (btnName != btn.name.ToString())
+                        if (btnName != btn.name)
                         {
                             Image tabPanelOwnedBackgroundImg = btn.GetComponent<Image>();
                             tabPanelOwnedBackgroundImg.sprite = tabRightNormal;
@@ -342,7 +342,7 @@ namespace AssemblyCSharp
         public void InitSkinShop()
         {
 
-            GameObject canvas = GameObject.Find("Canvas").gameObject;
+            GameObject canvas = GameObject.Find("Canvas");
             Loading loadingUI = Instantiate(loadingUIPrefab, canvas.transform);
           
             GetSpinnersSkinList();

@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => active;
 
         public bool activeInHierarchy => active && (parent == null ? roots.Contains(this) : parent.activeInHierarchy);
