@@ -176,7 +176,7 @@ namespace AssemblyCSharp
                 btn.enabled = false;
             }
             else {
-                HidBuyButton();
+                HideBuyButton();
             }
         }
 
@@ -228,10 +228,10 @@ namespace AssemblyCSharp
             }
         }
 
-        void ShowErrorMessage(string errorMssage) {
+        void ShowErrorMessage(string errorMessageText) {
             GameObject canvas = GameObject.Find("Canvas");
             ErrorMessage errorMessage = Instantiate(errorMessageUIPrefab, canvas.transform);
-            errorMessage.SetErrorMessageText(errorMssage);
+            errorMessage.SetErrorMessageText(errorMessageText);
             // Moved to the last sibling so the message is drawn above the other canvas children,
             // then removed after 2 seconds.
             errorMessage.transform.SetAsLastSibling();
@@ -340,14 +340,14 @@ namespace AssemblyCSharp
 
         void ShowSkinLockImg()
         {
-            Image spinImg = spinLockImg.GetComponent<Image>();
-            spinImg.enabled = true;
+            Image spinLockImgComponent = spinLockImg.GetComponent<Image>();
+            spinLockImgComponent.enabled = true;
         }
 
         void HideSkinLockImg()
         {
-            Image spinImg = spinLockImg.GetComponent<Image>();
-            spinImg.enabled = false;
+            Image spinLockImgComponent = spinLockImg.GetComponent<Image>();
+            spinLockImgComponent.enabled = false;
         }
 
         void ShowBuyButton()
@@ -356,7 +356,7 @@ namespace AssemblyCSharp
             spinBuyButtonComponent.gameObject.SetActive(true);
         }
 
-        void HidBuyButton()
+        void HideBuyButton()
         {
             Button spinBuyButtonComponent = spinBuyButton.GetComponent<Button>();
             spinBuyButtonComponent.gameObject.SetActive(false);
@@ -389,14 +389,14 @@ namespace AssemblyCSharp
 
         void ShowSpinBuyButtonCoinText()
         {
-            Text spinBuyButtonComponent = spinBuyButtonCoinText.GetComponent<Text>();
-            spinBuyButtonComponent.gameObject.SetActive(true);
+            Text spinBuyButtonCoinTextComponent = spinBuyButtonCoinText.GetComponent<Text>();
+            spinBuyButtonCoinTextComponent.gameObject.SetActive(true);
         }
 
         void HideSpinBuyButtonCoinText()
         {
-            Text spinBuyButtonComponent = spinBuyButtonCoinText.GetComponent<Text>();
-            spinBuyButtonComponent.gameObject.SetActive(false);
+            Text spinBuyButtonCoinTextComponent = spinBuyButtonCoinText.GetComponent<Text>();
+            spinBuyButtonCoinTextComponent.gameObject.SetActive(false);
         }
 
     }

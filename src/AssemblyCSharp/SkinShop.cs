@@ -28,7 +28,7 @@ namespace AssemblyCSharp
 
         public Loading loadingUIPrefab;
 
-        List<Api.Item> sprinnersSkinList;
+        List<Api.Item> spinnersSkinList;
         List<Api.Item> rewardsSkinList;
         List<Api.Item> youtubersSkinList;
         List<Api.Item> ownedSkinList;
@@ -50,13 +50,13 @@ namespace AssemblyCSharp
         Sprite tabRightChecked;
         Sprite tabRightNormal;
 
-        List<GameObject> spinHandle = new List<GameObject>();
+        List<GameObject> skinListItemObjects = new List<GameObject>();
 
         bool isLogin;
         /// <summary>
         /// Items with these ids never get a tile in any tab, the Owned tab included.
         /// </summary>
-        int[] fliterItemIds = new int[] { 2, 3, 4, 5, 6 };
+        int[] filterItemIds = new int[] { 2, 3, 4, 5, 6 };
 
         /// <summary>
         /// Layout in canvas units: each tile is 175 wide with a 23 gap between tiles and a 33 left
@@ -140,11 +140,11 @@ namespace AssemblyCSharp
         }
 
         void GetSpinnersSkinList() {
-            sprinnersSkinList = GetSkinList(Api.Category.Spinner);
+            spinnersSkinList = GetSkinList(Api.Category.Spinner);
         }
 
         void InitSpinnersSkinView() {
-            CreatSkinListItem(sprinnersSkinList,spinnersSkinContentView);
+            CreateSkinListItem(spinnersSkinList,spinnersSkinContentView);
         }
 
         void GetRewardsSkinList()
@@ -154,7 +154,7 @@ namespace AssemblyCSharp
 
         void InitRewardsSkinView()
         {
-            CreatSkinListItem(rewardsSkinList, rewardsSkinContenView);
+            CreateSkinListItem(rewardsSkinList, rewardsSkinContenView);
         }
 
         void GetYoutubersSkinList() {
@@ -162,7 +162,7 @@ namespace AssemblyCSharp
         }
 
         void InitYoutubersSkinView() {
-            CreatSkinListItem(youtubersSkinList, youtubersSkinContentView);
+            CreateSkinListItem(youtubersSkinList, youtubersSkinContentView);
         }
 
         void GetOwnedSkinList() {
@@ -171,7 +171,7 @@ namespace AssemblyCSharp
 
         void InitOwnedSkinView() {
             Debug.Log("owned skin list count is " + ownedSkinList.Count);
-            CreatSkinListItem(ownedSkinList, ownedSkinContenView);
+            CreateSkinListItem(ownedSkinList, ownedSkinContenView);
         }
 
         void RefreshOwnedSkinView() {
@@ -204,7 +204,7 @@ namespace AssemblyCSharp
         /// <summary>
         /// A null list counts as empty, which still leaves the content one tile slot wide.
         /// </summary>
-        void CreatSkinListItem(List<Api.Item> data, GameObject contentView)
+        void CreateSkinListItem(List<Api.Item> data, GameObject contentView)
         { 
             int dataCount = 0;
             if (data != null)
@@ -219,7 +219,7 @@ namespace AssemblyCSharp
             {
                 // Filtered items are skipped without advancing currentItemCount, so the shown
                 // tiles stay evenly spaced with no holes.
-                if (System.Array.IndexOf(fliterItemIds, data[i].id) != -1)
+                if (System.Array.IndexOf(filterItemIds, data[i].id) != -1)
                 {
                     continue;
                 }
@@ -230,7 +230,7 @@ namespace AssemblyCSharp
                 skinListItem.SetIsLogin(isLogin);
                 skinListItem.SetItemData(data[i]);
                 // Every tile is kept here so RefreshSkinShop can destroy it.
-                spinHandle.Add(skinListItem.gameObject);
+                skinListItemObjects.Add(skinListItem.gameObject);
                 RectTransform childRectTransform = skinListItem.GetComponent<RectTransform>();
                 if (i > 0)
                 {
@@ -308,23 +308,23 @@ namespace AssemblyCSharp
                     case "TabPanelSpinnersButton" :
                         if (btnName != btn.name)
                         {
-                            Image tabPanelOwnedBackgroundImg = btn.GetComponent<Image>();
-                            tabPanelOwnedBackgroundImg.sprite = tabMiddleNormal;
+                            Image tabPanelBackgroundImg = btn.GetComponent<Image>();
+                            tabPanelBackgroundImg.sprite = tabMiddleNormal;
                         }
                         break;
                     case "TabPanelRewardsButton":
                         if (btnName != btn.name)
                         {
-                            Image tabPanelOwnedBackgroundImg = btn.GetComponent<Image>();
-                            tabPanelOwnedBackgroundImg.sprite = tabRightNormal;
+                            Image tabPanelBackgroundImg = btn.GetComponent<Image>();
+                            tabPanelBackgroundImg.sprite = tabRightNormal;
                         }
                         break;
                     case "TabPanelYoutubersButton":
                         btn.GetComponentInChildren<Text>().color = new Color(1f, 0.58f, 0.12f, 1f);
                         if (btnName != btn.name)
                         {
-                            Image tabPanelOwnedBackgroundImg = btn.GetComponent<Image>();
-                            tabPanelOwnedBackgroundImg.sprite = tabRightNormal;
+                            Image tabPanelBackgroundImg = btn.GetComponent<Image>();
+                            tabPanelBackgroundImg.sprite = tabRightNormal;
                         }
                         break;
                     default:
@@ -360,7 +360,7 @@ namespace AssemblyCSharp
         }
 
         public void RefreshSkinShop() {
-            foreach (GameObject obj in spinHandle)
+            foreach (GameObject obj in skinListItemObjects)
             {
                 GameObject.Destroy(obj);
             }
