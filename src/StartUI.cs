@@ -122,13 +122,13 @@ public class StartUI : MonoBehaviour
     {
         //30个字节
         int bytesCount = 0;
-        foreach (char obj in name)
+        foreach (char ch in name)
         {
-            if (obj >= 0x4e00 && obj <= 0x9fa5)
+            if (ch >= 0x4e00 && ch <= 0x9fa5)
             {
                 bytesCount += 3;
             }
-            else if (obj >= 0 && obj <= 0xff)
+            else if (ch >= 0 && ch <= 0xff)
             {
                 bytesCount += 1;
             }
